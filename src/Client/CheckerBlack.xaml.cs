@@ -1,0 +1,18 @@
+namespace Checkers.Client
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Ink;
+    using System.Windows.Media.Animation;
+
+    public partial class CheckerBlack : UserControl
+    {
+        /// <summary>
+        /// Only draws a black ellipse; the layout lives entirely in the XAML.
+        /// </summary>
+        public CheckerBlack()
+        {
+            InitializeComponent();
+        }
+    }
+}

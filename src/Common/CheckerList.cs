@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using Checkers.Common;
+
+namespace Checkers.Common
+{
+	/// <summary>
+	/// Named list type for checkers; it adds no behavior.
+	/// </summary>
+	public class CheckerList : List<Checker>
+	{
+	}
+}
