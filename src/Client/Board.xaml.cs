@@ -25,7 +25,7 @@ namespace Checkers.Client
             InitializeComponent();
 
             mGuiThread = SynchronizationContext.Current;
-            mThinkTimer = new Timer(OnThinkTimer);
+            mThinkTimer = new Timer(OnThinkTimer, null, Timeout.Infinite, Timeout.Infinite);
 
             InitializeTiles();
             InitializeCheckers();
