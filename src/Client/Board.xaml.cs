@@ -264,8 +264,8 @@ namespace Checkers.Client
 
         public void Reset()
         {
-            // A due of -1 stops the timer, so a pending robot move from the old game cannot fire.
-            mThinkTimer.Change(-1, -1);
+            // Stopping the timer keeps a pending robot move from the old game from firing.
+            mThinkTimer.Change(Timeout.Infinite, Timeout.Infinite);
             Paused = false;
             DeselectTiles();
             mGameModel.Reset();
@@ -274,7 +274,7 @@ namespace Checkers.Client
         public void Pause()
         {
             Paused = true;
-            mThinkTimer.Change(-1, -1);
+            mThinkTimer.Change(Timeout.Infinite, Timeout.Infinite);
             mThinker.Visibility = Visibility.Collapsed;
         }
 
