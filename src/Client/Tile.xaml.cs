@@ -39,8 +39,8 @@ namespace Checkers.Client
             {
                 double w = 50.0 * Math.Sqrt(2) / 2.0;
                 double h = 50.0 * Math.Sqrt(2) / 4.0;
-                double x = (double)X;
-                double y = (double)Y;
+                double x = X;
+                double y = Y;
 
                 return new Point((x + y) * w - (7 * w), (x - y) * h);
             }
