@@ -72,7 +72,6 @@ namespace Checkers.Common
 
             Tile from = this.Tile;
             this.Tile = tile;
-            Tile to = tile;
 
             if (this.Tile != null)
             {
@@ -85,7 +84,7 @@ namespace Checkers.Common
             {
                 MoveEventArgs args = new MoveEventArgs();
                 args.Tile1 = from;
-                args.Tile2 = to;
+                args.Tile2 = tile;
                 this.MoveEvent(this, args);
             }
         }
